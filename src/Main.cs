@@ -90,9 +90,11 @@ public class Main : MonoBehaviour {
 			// DragPlaneCollider and Axis are static, so these buttons switch the mode for every
 			// spawned part at once.
 			TBDragToMove.DragPlaneCollider = GameObject.Find("Plane").GetComponent<BoxCollider>();
+			move = true;
 		}
 		if(GUI.Button(new Rect(50, 190, 64, 87), "", "buttonMoveY")) {
 			TBDragToMove.DragPlaneCollider = GameObject.Find("Plane2").GetComponent<BoxCollider>();
+			move = true;
 		}
 		if(GUI.Button(new Rect(10, 320, 87, 64), "", "buttonRotateX")) {
 			TBTwistToRotate.Axis = TBTwistToRotate.RotationAxis.X;
