@@ -15,7 +15,7 @@ public class Drag : MonoBehaviour {
 	private Vector3 offset;
 	private Vector3 scanPos;
 	private float ypradine = 0;
-	private bool m = false;
+	private bool dragging = false;
 	// Use this for initialization
 	void Start () {
 		Skin = (GUISkin)Resources.Load("GUI/Skins/GUISkin", typeof(GUISkin));
@@ -28,14 +28,14 @@ public class Drag : MonoBehaviour {
 		screenPoint = Camera.main.WorldToScreenPoint(scanPos);
 		// Keeps the grab offset so the object's centre does not snap to the cursor.
 		offset = scanPos - (Camera.main.ScreenToWorldPoint (new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z)));
-		m = true;
+		dragging = true;
 	}
 	
 	void OnMouseDrag() {
 		Main.current = gameObject;
 		// Hard-coded board bounds in world units.
 		if(Main.current.transform.position.x > -3.25056f && Main.current.transform.position.x < 3.275469f && Main.current.transform.position.z < 2.889096f && Main.current.transform.position.z > -3.205758f) {
-			if(Main.move && m) {
+			if(Main.move && dragging) {
 			Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
 			Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
 			transform.position = new Vector3(curPosition.x, gameObject.transform.position.y, curPosition.z * 2); 
@@ -43,9 +43,9 @@ public class Drag : MonoBehaviour {
 		}
 		else {
 			// Outside the bounds, the object moves toward (0, y, 0) at 2 units per second.
-			// Clearing m stops dragging until the next mouse down.
+			// Clearing dragging stops following until the next mouse down.
 			Main.current.transform.position = Vector3.MoveTowards(Main.current.transform.position, new Vector3(0,Main.current.transform.position.y,0), Time.deltaTime * 2);
-			m = false;
+			dragging = false;
 		}
 	}
 	void OnGUI () {
