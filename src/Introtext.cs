@@ -6,7 +6,7 @@ public class Introtext : MonoBehaviour {
 	
 	/// <summary>
 	/// Any finger down hides fingerDownObject if it was the one touched. It also turns Main back on
-	/// and clears baigiau2 so Main's buttons return.
+	/// and clears hideButtons so Main's buttons return.
 	/// </summary>
 	void OnFingerDown(FingerDownEvent e){
 		if(e.Selection == fingerDownObject){
@@ -15,6 +15,6 @@ public class Introtext : MonoBehaviour {
 		if(GameObject.Find("Main Camera").GetComponent<Main>().enabled == false) {
 			GameObject.Find("Main Camera").GetComponent<Main>().enabled = true;
 		}
-		Main.baigiau2 = false;
+		Main.hideButtons = false;
 	}
 }

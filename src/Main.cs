@@ -39,14 +39,14 @@ public class Main : MonoBehaviour {
 	private int i;
 	private GameObject init;
 	public static GameObject current;
-	public static bool baigiau2 = false;
+	public static bool hideButtons = false;
 	
 	void Start () {
 		// Off Android, the window matches refRes, so the GUI scale is 1.
 		if(Application.platform != RuntimePlatform.Android) {
 		   Screen.SetResolution (800, 600, false);
 		}
-		baigiau2 = false;
+		hideButtons = false;
 		// Renders/i is the picture for Prefabs/i, spawned below. The loop count must match the
 		// textures array size of 14.
 		for (i = 0; i < 14; i++) {
@@ -69,9 +69,9 @@ public class Main : MonoBehaviour {
 		oldMatrix = GUI.matrix;
         tMatrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3((1f * Screen.width) / refRes.x, (1f * Screen.height) / refRes.y, 1f));
         GUI.matrix = tMatrix;
-		// While baigiau2 is true, no buttons are drawn. During a snapshot this keeps them out of
+		// While hideButtons is true, no buttons are drawn. During a snapshot this keeps them out of
 		// the captured frame.
-		if(!baigiau2) {
+		if(!hideButtons) {
 			Navigacija();
 			Spalvos();
 		}
@@ -79,7 +79,7 @@ public class Main : MonoBehaviour {
 	}
 	void Navigacija() {
 		if(GUI.Button(new Rect(refRes.x/2 + 320, 100, 69, 69), "", "klaustukas")) {
-			baigiau2 = true;
+			hideButtons = true;
 			informacija.active = true;
 			GameObject.Find("Main Camera").GetComponent<TapRecognizer>().enabled = true;
 		}
@@ -116,8 +116,8 @@ public class Main : MonoBehaviour {
         if (GUI.RepeatButton(new Rect(refRes.x - 60, refRes.y - 200, 51, 51), "", "RIGHT"))
 			GUIHorizontal = -1;
 		if(GUI.Button(new Rect(refRes.x/2 + 320, 10, 68, 68), "", "buttonFoto")) {
-			baigiau2 = true;
-			Debug.Log(baigiau2);
+			hideButtons = true;
+			Debug.Log(hideButtons);
 			// UploadPNG waits for the end of the frame to capture it. Back shows the buttons again
 			// after 1.5 s.
 			StartCoroutine("UploadPNG");
@@ -148,7 +148,7 @@ public class Main : MonoBehaviour {
 	
 	IEnumerator Back () {
 		yield return new WaitForSeconds(1.5f);
-		baigiau2 = false;
+		hideButtons = false;
 	}
 	
 	
