@@ -47,9 +47,8 @@ public class Main : MonoBehaviour {
 		   Screen.SetResolution (800, 600, false);
 		}
 		hideButtons = false;
-		// Renders/i is the picture for Prefabs/i, spawned below. The loop count must match the
-		// textures array size of 14.
-		for (i = 0; i < 14; i++) {
+		// Renders/i is the picture for Prefabs/i, spawned below.
+		for (i = 0; i < textures.Length; i++) {
             textures[i] = (Texture2D)Resources.Load("Renders/" + i, typeof(Texture2D));
         }
 		// Taps stay off until the delete or help button turns them on.
